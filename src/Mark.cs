@@ -1,0 +1,91 @@
+using System;
+
+namespace TELSALIA {
+    public partial class Mark {
+        private static object missing = System.Reflection.Missing.Value;
+        private static object wdCollapseStart = Microsoft.Office.Interop.Word.WdCollapseDirection.wdCollapseStart;
+        private static object wdCollapseEnd = Microsoft.Office.Interop.Word.WdCollapseDirection.wdCollapseEnd;
+
+
+        public MarkType MarkType;
+        public string[] Ids;
+        public bool Affixed;
+
+        public Mark(MarkType markType, string[] ids, bool affixed) {
+            this.MarkType = markType;
+            this.Ids = ids;
+            this.Affixed = affixed;
+        }
+
+        /// <summary>
+        /// Parses "Type\tid1,id2\tflag", for example "&lt;type&gt;\t12,34\t1", which gives Ids
+        /// ["12", "34"] and Affixed true. Extra fields are ignored. Null input, fewer than three
+        /// fields or an unknown type all give MarkType.None with null Ids.
+        /// </summary>
+        public static Mark FromString(string str) {
+            try {
+                string[] strs = str.Split('\t');
+                if (strs.Length >= 3) {
+                    MarkType markType = (MarkType)Enum.Parse(typeof(MarkType), strs[0]);
+                    string[] ids = strs[1].Split(',');
+                    // Any value other than "1" counts as false.
+                    bool affixed = strs[2] == "1";
+                    return new Mark(markType, ids, affixed);
+                }
+            } catch {
+            }
+            return new Mark(MarkType.None, null, false);
+        }
+
+
+        /// <summary>
+        /// Ids must be non-null, so None marks cannot be written back. An id holding a comma or tab
+        /// will not survive a round trip.
+        /// </summary>
+        public override string ToString() {
+            return string.Format("{0}\t{1}\t{2}", this.MarkType, string.Join(",", Ids), Affixed ? "1" : "0");
+        }
+
+        /// <summary>
+        /// Only ADDIN fields whose Data carries the "_cp_" prefix are read; every other field gives
+        /// None.
+        /// </summary>
+        public static Mark FromField(Microsoft.Office.Interop.Word.Field field) {
+            if (field.Type == Microsoft.Office.Interop.Word.WdFieldType.wdFieldAddin) {
+                string data = field.Data;
+                if (data != null && data.StartsWith("_cp_"))
+                    return Mark.FromString(Tools.Deco(data.Substring("_cp_".Length)));
+            }
+            return new Mark(MarkType.None, null, false);
+        }
+
+        public Microsoft.Office.Interop.Word.Field ToField(Microsoft.Office.Interop.Word.Range range) {
+            // Collapsing to the start inserts the field before the range instead of replacing it.
+            // This also mutates the caller's range.
+            range.Collapse(ref wdCollapseStart);
+
+            object type4Add = Microsoft.Office.Interop.Word.WdFieldType.wdFieldQuote;
+            object text4Add = "*";
+            Microsoft.Office.Interop.Word.Field field = range.Document.Fields.Add(range, ref type4Add, ref text4Add, ref missing);
+
+            // The code is rewritten to ADDIN because FromField only accepts that field type.
+            field.Code.Text = string.Format("ADDIN {0} \\* MERGEFORMAT", "_cp_");
+            // Must use the same prefix FromField checks. Tools.Deco there reverses Tools.Enco.
+            field.Data = "_cp_" + Tools.Enco(ToString());
+            field.Result.Text = "*";
+
+            return field;
+        }
+
+        public void Insert(Microsoft.Office.Interop.Word.Range range, bool styled) {
+            Microsoft.Office.Interop.Word.Field field = ToField(range);
+            if (styled) {
+                bool running = false;
+                object style = prepareStyleIfNeeded(range.Document, MarkType, out running);
+                // The style is applied only when prepareStyleIfNeeded returns one.
+                if (style != null) applyStyle(field, style, running);
+            }
+        }
+
+    }
+}
