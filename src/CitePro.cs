@@ -86,6 +86,28 @@ namespace TELSALIA {
             return null;
         }
 
+        /// <summary>
+        /// Dispatches a ribbon control id or command-bar tag to its command, on the active
+        /// document.
+        /// </summary>
+        private void routeCommand(string id) {
+            actDoc = wordApp.ActiveDocument;
+            switch (id) {
+                case "cp_templates": command_templates(); break;
+                case "cp_markSetting": command_markSetting(); break;
+                case "cp_docBibLib": command_docBibLib(); break;
+                case "cp_insertMark": command_insertMark(); break;
+                case "cp_insertBibRef": command_insertBibRef(); break;
+                case "cp_updateAllMarks": command_updateAllMarks(); break;
+                case "cp_markProp": command_markProp(); break;
+                case "cp_showDocMap": command_showDocMap(); break;
+                case "cp_formatNormal": command_formatNormal(); break;
+                case "cp_user": command_user(); break;
+                case "cp_help": command_help(); break;
+                case "cp_about": command_about(); break;
+            }
+        }
+
         private void command_templates() {
             // Templates are prepared on the first timer tick, so the command does nothing until
             // then.
@@ -191,7 +213,7 @@ namespace TELSALIA {
             foreach (Field field in this.wordApp.Selection.Fields) {
                 var mark = Mark.FromField(field);
                 if (mark.MarkType != MarkType.None) {
-                    var f = new MarkPropForm(this.actDoc, mark);
+                    var f = new MarkPropForm(this.actDoc, mark, new NaviMarkHandler(naviMark));
                     f.ShowDialog();
                     return;
                 }
@@ -207,6 +229,16 @@ namespace TELSALIA {
                 // Changed settings affect every mark type, so all marks are refreshed.
                 MarkUpdater.DoUpdate(this.actDoc, MarkType.All);
             }
+        }
+
+        private void command_showDocMap() {
+            this.wordApp.ActiveWindow.DocumentMap = !this.wordApp.ActiveWindow.DocumentMap;
+        }
+
+        private void command_formatNormal() {
+            // A paragraph style goes to every paragraph that the selection touches.
+            object style = Mark.PrepareStyle(this.actDoc, Constants.STYLE_MAIN, WdStyleType.wdStyleTypeParagraph, WdOutlineLevel.wdOutlineLevelBodyText);
+            this.wordApp.Selection.Range.set_Style(ref style);
         }
 
         private bool testOutline() {
@@ -311,8 +343,33 @@ namespace TELSALIA {
             cbbList.Add(addCmdBarBtnIfNeeded(cmdBarText, "cp_showDocMap", "文档结构图", true));
             cbbList.Add(addCmdBarBtnIfNeeded(cmdBarText, "cp_formatNormal", "格式化为正文", false));
         }
+
+        /// <summary>
+        /// Finds the button by its tag, since added buttons persist in Word's template, or adds it;
+        /// either way its clicks are routed to h.
+        /// </summary>
+        private CommandBarButton addCmdBarBtnIfNeeded(CommandBar bar, string tag, string caption, bool beginGroup) {
+            var btn = bar.FindControl(MsoControlType.msoControlButton, missing, tag, missing, missing) as CommandBarButton;
+            if (btn == null) {
+                btn = (CommandBarButton)bar.Controls.Add(MsoControlType.msoControlButton, missing, missing, missing, missing);
+                btn.Tag = tag;
+                btn.Caption = caption;
+                btn.BeginGroup = beginGroup;
+                try {
+                    btn.Picture = Tools.OleImage.ImageToPictureDisp(routeImage(tag));
+                } catch {
+                }
+            }
+            btn.Click += new _CommandBarButtonEvents_ClickEventHandler(h);
+            return btn;
+        }
         
         #region "IDTExtensibility2"
+
+        public void OnConnection(object application, ext_ConnectMode connectMode, object addInInst, ref Array custom) {
+            wordApp = (Microsoft.Office.Interop.Word.Application)application;
+            wordApp.DocumentChange += new ApplicationEvents4_DocumentChangeEventHandler(wordApp_DocumentChange);
+        }
 
         public void OnAddInsUpdate(ref Array custom) {
         }

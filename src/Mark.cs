@@ -87,5 +87,48 @@ namespace TELSALIA {
             }
         }
 
+        /// <summary>
+        /// Titles, the outline and the reference list get paragraph styles, titles with their
+        /// outline levels; a citation gets a character style, so running is true. Other types get
+        /// no style.
+        /// </summary>
+        private static object prepareStyleIfNeeded(Microsoft.Office.Interop.Word.Document doc, MarkType markType, out bool running) {
+            var para = Microsoft.Office.Interop.Word.WdStyleType.wdStyleTypeParagraph;
+            running = markType == MarkType.BibRef;
+            switch (markType) {
+                case MarkType.T1: return PrepareStyle(doc, Constants.STYLE_T1, para, Microsoft.Office.Interop.Word.WdOutlineLevel.wdOutlineLevel1);
+                case MarkType.T2: return PrepareStyle(doc, Constants.STYLE_T2, para, Microsoft.Office.Interop.Word.WdOutlineLevel.wdOutlineLevel2);
+                case MarkType.T3: return PrepareStyle(doc, Constants.STYLE_T3, para, Microsoft.Office.Interop.Word.WdOutlineLevel.wdOutlineLevel3);
+                case MarkType.Outline: return PrepareStyle(doc, Constants.STYLE_OUTLINE, para, Microsoft.Office.Interop.Word.WdOutlineLevel.wdOutlineLevelBodyText);
+                case MarkType.RefBibList: return PrepareStyle(doc, Constants.STYLE_REF_BIB_LIST, para, Microsoft.Office.Interop.Word.WdOutlineLevel.wdOutlineLevelBodyText);
+                case MarkType.BibRef: return PrepareStyle(doc, Constants.STYLE_BIB_REF, Microsoft.Office.Interop.Word.WdStyleType.wdStyleTypeCharacter, Microsoft.Office.Interop.Word.WdOutlineLevel.wdOutlineLevelBodyText);
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Looks the style up by its exact name and adds it only when the document lacks it, so a
+        /// template's own definition is kept.
+        /// </summary>
+        internal static Microsoft.Office.Interop.Word.Style PrepareStyle(Microsoft.Office.Interop.Word.Document doc, string name, Microsoft.Office.Interop.Word.WdStyleType type, Microsoft.Office.Interop.Word.WdOutlineLevel level) {
+            try {
+                return doc.Styles[name];
+            } catch {
+            }
+            object styleType = type;
+            var style = doc.Styles.Add(name, ref styleType);
+            if (type == Microsoft.Office.Interop.Word.WdStyleType.wdStyleTypeParagraph)
+                style.ParagraphFormat.OutlineLevel = level;
+            return style;
+        }
+
+        /// <summary>
+        /// A running style goes on the field's result, any other on the paragraph that holds it.
+        /// </summary>
+        private static void applyStyle(Microsoft.Office.Interop.Word.Field field, object style, bool running) {
+            var range = running ? field.Result : field.Result.Paragraphs[1].Range;
+            range.set_Style(ref style);
+        }
+
     }
 }

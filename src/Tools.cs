@@ -6,7 +6,7 @@ using System.Drawing;      // Image
 
 namespace TELSALIA {
   public static class Tools {
-    public static int StrItemIndex(string str, string[] strArr) {
+    public static int StrItemIndex(this string str, string[] strArr) {
     	int v = -1;
     	foreach (string s in strArr) {
     		v++;
