@@ -72,6 +72,7 @@ namespace TELSALIA {
             this.groupBox1.Controls.Add(this.ctlEncodingDefault);
             this.groupBox1.Controls.Add(this.ctlEncodingUTF8);
             this.groupBox1.Controls.Add(this.ctlEncodingGBK);
+            this.groupBox1.Controls.Add(this.ctlEncodingUnicode);
             this.groupBox1.Location = new System.Drawing.Point(16, 208);
             this.groupBox1.Name = "groupBox1";
             this.groupBox1.Size = new System.Drawing.Size(272, 56);
@@ -104,7 +105,7 @@ namespace TELSALIA {
             // ctlEncodingUnicode
             // 
             this.ctlEncodingUnicode.AutoSize = true;
-            this.ctlEncodingUnicode.Location = new System.Drawing.Point(208, 232);
+            this.ctlEncodingUnicode.Location = new System.Drawing.Point(192, 24);
             this.ctlEncodingUnicode.Name = "ctlEncodingUnicode";
             this.ctlEncodingUnicode.Size = new System.Drawing.Size(65, 16);
             this.ctlEncodingUnicode.TabIndex = 3;
@@ -131,7 +132,6 @@ namespace TELSALIA {
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.button2;
             this.ClientSize = new System.Drawing.Size(480, 280);
-            this.Controls.Add(this.ctlEncodingUnicode);
             this.Controls.Add(this.groupBox1);
             this.Controls.Add(this.ctlText);
             this.Controls.Add(this.button2);

@@ -1,0 +1,141 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Extensibility;
+using Microsoft.Office.Interop.Word;
+using Xunit;
+
+namespace TELSALIA.Tests {
+    /// <summary>
+    /// The add-in connected to the Word stand-in as Word connects it, its commands run from the
+    /// ribbon or the context menu on the active document.
+    /// </summary>
+    public class CiteProTests {
+        private Microsoft.Office.Interop.Word.Application app = new Microsoft.Office.Interop.Word.Application();
+        private CitePro addin = new CitePro();
+        private RibbonControl ribbon = new RibbonControl();
+
+        public CiteProTests() {
+            Array custom = new object[0];
+            addin.OnConnection(app, ext_ConnectMode.ext_cm_Startup, null, ref custom);
+            addin.OnStartupComplete(ref custom);
+            addin.OnLoad(ribbon);
+        }
+
+        private void press(string id) {
+            addin.OnAction(new RibbonControl { Id = id });
+        }
+
+        [Fact]
+        public void RibbonCommandsActOnTheActiveDocument() {
+            Docs.New(app, "旧文档");
+            var doc = Docs.New(app, "绪论\r正文\r");
+            Docs.Mark(doc, "绪论", MarkType.T1, "t1").Result.Text = "*";
+            Docs.At(doc, "正文").Select();
+
+            press("cp_updateAllMarks");
+            press("cp_formatNormal");
+            press("cp_showDocMap");
+
+            Assert.Equal("1绪论\r正文\r", doc.Content.Text);
+            Assert.Equal(Constants.STYLE_MAIN, ((Style)Docs.At(doc, "正文").get_Style()).NameLocal);
+            Assert.Equal(WdOutlineLevel.wdOutlineLevel1, Docs.At(doc, "绪论").Paragraphs[1].OutlineLevel);
+            Assert.True(app.ActiveWindow.DocumentMap);
+        }
+
+        [Fact]
+        public void InsertMarkNumbersTheNewMarkAndLeavesTheCaretAfterIt() {
+            var doc = Docs.New(app, "图甲\r图乙\r");
+            Docs.Mark(doc, "图乙", MarkType.Fig, "f");
+            Docs.At(doc, "图甲").Select();
+
+            Dialogs.Expect(f => {
+                f.Find<RadioButton>("rdFig").Checked = true;
+                f.Press("btnOk");
+            });
+            press("cp_insertMark");
+
+            Assert.Equal("图1图甲\r图2图乙\r", doc.Content.Text);
+            Assert.Equal(2, app.Selection.Start);
+        }
+
+        [Fact]
+        public void BibliographyIsEditedCitedAndKeptInTheDocument() {
+            var doc = Docs.New(app, "引文\r");
+            var lib = new DocBibLib();
+            lib.Bibs = new[] { new Bib { Id = "a", Content = "Book A" }, new Bib { Id = "b", Content = "Book B" } };
+            lib.ToDocVar(doc);
+            Docs.At(doc, "引文").Select();
+
+            Dialogs.Expect(f => {
+                f.Find<CheckedListBox>("ctlBibList").SetItemChecked(1, true);
+                f.Press("ctlOk");
+            });
+            press("cp_insertBibRef");
+            Assert.Equal("[1]引文\r", doc.Content.Text);
+
+            Dialogs.Expect(f => {
+                f.Find<TextBox>("ctlContent").Text = "Book C";
+                f.Press("ctlAdd");
+                f.Find<ListBox>("ctlBibList").SelectedIndex = 1;
+                f.Press("ctlRemove");
+                f.Press("ctlOk");
+            }, Dialogs.Answer, Dialogs.Answer);
+            press("cp_docBibLib");
+
+            Assert.Equal(new[] { "Book A", "Book B", "Book C" }, DocBibLib.FromDocVar(doc).Bibs.Select(b => b.Content));
+        }
+
+        [Fact]
+        public void MarkPropertiesFindTheNextCopyOfTheMark() {
+            var doc = Docs.New(app, "绪论\r正文\r见");
+            var title = Docs.Mark(doc, "绪论", MarkType.T1, "t1");
+            var copy = Docs.Copy(doc, title, "见");
+            title.Result.Select();
+
+            int found = -1;
+            Dialogs.Expect(f => {
+                f.Press("ctlNext");
+                found = app.Selection.Start;
+                f.Press("ctlNext");
+                f.Press("ctlClose");
+            }, Dialogs.Answer);
+            press("cp_markProp");
+
+            Assert.Equal(copy.Result.Start, found);
+        }
+
+        [Fact]
+        public void MarkSettingPresetRenumbersTheMarks() {
+            var doc = Docs.New(app, "绪论\r图甲\r");
+            Docs.Mark(doc, "绪论", MarkType.T1, "t1");
+            Docs.Mark(doc, "图甲", MarkType.Fig, "f1");
+
+            Dialogs.Expect(f => {
+                f.Find<ComboBox>("ctlPreset").SelectedIndex = 3;
+                f.Press("ctlOk");
+            });
+            press("cp_markSetting");
+
+            Assert.Equal(new[] { "第1章", "图1-1" }, Docs.Results(doc));
+        }
+
+        [Fact]
+        public void ContextMenuItemsAppearAfterTheFirstTickAndRunTheirCommands() {
+            var doc = Docs.New(app, "绪论\r");
+            Docs.Mark(doc, "绪论", MarkType.T1, "t1").Result.Text = "*";
+
+            var text = app.CommandBars["Text"];
+            for (int i = 0; i < 100 && (text.Controls.Count == 0 || ribbon.Invalidated == 0); i++) {
+                System.Windows.Forms.Application.DoEvents();
+                System.Threading.Thread.Sleep(50);
+            }
+            Assert.Equal(new[] { "cp_insertMark", "cp_insertBibRef", "cp_updateAllMarks", "cp_showDocMap", "cp_formatNormal" },
+                text.Controls.Cast<Microsoft.Office.Core.CommandBarButton>().Select(b => b.Tag));
+            Assert.Equal("cp_markProp", app.CommandBars["Fields"].Controls.Cast<Microsoft.Office.Core.CommandBarButton>().Single().Tag);
+
+            text.Controls.Cast<Microsoft.Office.Core.CommandBarButton>().First(b => b.Tag == "cp_updateAllMarks").Execute();
+            Assert.Equal("1绪论\r", doc.Content.Text);
+        }
+    }
+}
