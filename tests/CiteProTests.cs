@@ -15,7 +15,11 @@ namespace TELSALIA.Tests {
         private CitePro addin = new CitePro();
         private RibbonControl ribbon = new RibbonControl();
 
-        public CiteProTests() {
+        /// <summary>
+        /// Connects after the test's documents exist, so that only the test that waits for it
+        /// starts the add-in's timer (a document change starts it).
+        /// </summary>
+        private void connect() {
             Array custom = new object[0];
             addin.OnConnection(app, ext_ConnectMode.ext_cm_Startup, null, ref custom);
             addin.OnStartupComplete(ref custom);
@@ -33,6 +37,7 @@ namespace TELSALIA.Tests {
             Docs.Mark(doc, "绪论", MarkType.T1, "t1").Result.Text = "*";
             Docs.At(doc, "正文").Select();
 
+            connect();
             press("cp_updateAllMarks");
             press("cp_formatNormal");
             press("cp_showDocMap");
@@ -49,6 +54,7 @@ namespace TELSALIA.Tests {
             Docs.Mark(doc, "图乙", MarkType.Fig, "f");
             Docs.At(doc, "图甲").Select();
 
+            connect();
             Dialogs.Expect(f => {
                 f.Find<RadioButton>("rdFig").Checked = true;
                 f.Press("btnOk");
@@ -67,6 +73,7 @@ namespace TELSALIA.Tests {
             lib.ToDocVar(doc);
             Docs.At(doc, "引文").Select();
 
+            connect();
             Dialogs.Expect(f => {
                 f.Find<CheckedListBox>("ctlBibList").SetItemChecked(1, true);
                 f.Press("ctlOk");
@@ -93,6 +100,7 @@ namespace TELSALIA.Tests {
             var copy = Docs.Copy(doc, title, "见");
             title.Result.Select();
 
+            connect();
             int found = -1;
             Dialogs.Expect(f => {
                 f.Press("ctlNext");
@@ -111,6 +119,7 @@ namespace TELSALIA.Tests {
             Docs.Mark(doc, "绪论", MarkType.T1, "t1");
             Docs.Mark(doc, "图甲", MarkType.Fig, "f1");
 
+            connect();
             Dialogs.Expect(f => {
                 f.Find<ComboBox>("ctlPreset").SelectedIndex = 3;
                 f.Press("ctlOk");
@@ -122,6 +131,7 @@ namespace TELSALIA.Tests {
 
         [Fact]
         public void ContextMenuItemsAppearAfterTheFirstTickAndRunTheirCommands() {
+            connect();
             var doc = Docs.New(app, "绪论\r");
             Docs.Mark(doc, "绪论", MarkType.T1, "t1").Result.Text = "*";
 
