@@ -345,7 +345,6 @@ namespace Microsoft.Office.Interop.Word {
             this.list = list;
         }
 
-        public int Count { get { return list.Count; } }
         public Paragraph this[int Index] { get { return list[Index - 1]; } }
 
         public IEnumerator GetEnumerator() {
@@ -382,7 +381,7 @@ namespace Microsoft.Office.Interop.Word {
         public ParagraphFormat ParagraphFormat { get; internal set; }
     }
 
-    public class Styles : IEnumerable {
+    public class Styles {
         private List<Style> list = new List<Style>();
 
         /// <summary>Throws, as Word does, when the document has no style of that name.</summary>
@@ -402,10 +401,6 @@ namespace Microsoft.Office.Interop.Word {
             };
             list.Add(style);
             return style;
-        }
-
-        public IEnumerator GetEnumerator() {
-            return list.GetEnumerator();
         }
     }
 }
