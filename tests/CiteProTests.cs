@@ -8,9 +8,9 @@ using Xunit;
 namespace TELSALIA.Tests {
     /// <summary>
     /// The add-in connected to the Word stand-in as Word connects it, its commands run from the
-    /// ribbon or the context menu on the active document.
+    /// ribbon or the context menu on the active document; the server stand-in answers its notice.
     /// </summary>
-    public class CiteProTests {
+    public class CiteProTests : IClassFixture<ServerFixture> {
         private Microsoft.Office.Interop.Word.Application app = new Microsoft.Office.Interop.Word.Application();
         private CitePro addin = new CitePro();
         private RibbonControl ribbon = new RibbonControl();
@@ -146,6 +146,47 @@ namespace TELSALIA.Tests {
 
             text.Controls.Cast<Microsoft.Office.Core.CommandBarButton>().First(b => b.Tag == "cp_updateAllMarks").Execute();
             Assert.Equal("1绪论\r", doc.Content.Text);
+        }
+
+        [Fact]
+        public void UserShowsTheFetchedNoticeOnceThenCountsItRead() {
+            connect();
+            Docs.New(app, "");
+            for (int i = 0; i < 200 && ribbon.Invalidated == 0; i++) {
+                System.Windows.Forms.Application.DoEvents();
+                System.Threading.Thread.Sleep(50);
+            }
+
+            var shown = new string[4];
+            Dialogs.Expect(f => {
+                shown[0] = f.Find<TabControl>("ctlTab").SelectedTab.Text;
+                shown[1] = f.Find<LinkLabel>("ctlSysMsg").Text;
+                f.Press("ctlOk");
+            });
+            press("cp_user");
+            Dialogs.Expect(f => {
+                shown[2] = f.Find<TabControl>("ctlTab").SelectedTab.Text;
+                shown[3] = f.Find<LinkLabel>("ctlSysMsg").Text;
+                f.Press("ctlOk");
+            });
+            press("cp_user");
+
+            Assert.Equal(new[] { "通知", "论文助手模板库新增示例大学的学位论文模板。查看详情", "服务", "（无）" }, shown);
+        }
+
+        [Fact]
+        public void AboutShowsProductVersionAndCopyright() {
+            Docs.New(app, "");
+            connect();
+            var shown = new string[2];
+            Dialogs.Expect(f => {
+                shown[0] = f.Find<Label>("lbProductName").Text;
+                shown[1] = f.Find<Label>("lbCopyright").Text;
+                f.Press("btnOk");
+            });
+            press("cp_about");
+
+            Assert.Equal(new[] { "CitePro 1.0", "Copyright © TELSALIA" }, shown);
         }
     }
 }
