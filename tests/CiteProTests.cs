@@ -152,10 +152,7 @@ namespace TELSALIA.Tests {
         public void UserShowsTheFetchedNoticeOnceThenCountsItRead() {
             connect();
             Docs.New(app, "");
-            for (int i = 0; i < 200 && ribbon.Invalidated == 0; i++) {
-                System.Windows.Forms.Application.DoEvents();
-                System.Threading.Thread.Sleep(50);
-            }
+            ServerTests.wait(() => ribbon.Invalidated != 0);
 
             var shown = new string[4];
             Dialogs.Expect(f => {

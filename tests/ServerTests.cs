@@ -28,7 +28,7 @@ namespace TELSALIA.Tests {
 
     public class ServerTests : IClassFixture<ServerFixture> {
         /// <summary>Pumps the UI thread, where the web replies arrive, until done or ten seconds.</summary>
-        private static void wait(Func<bool> done) {
+        internal static void wait(Func<bool> done) {
             for (int i = 0; i < 200 && !done(); i++) {
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(50);
