@@ -322,7 +322,7 @@ namespace TELSALIA {
                 // 获取通知
                 WebCommand.OnGetNotice = new WebCommand.OnGetNoticeCallBack(onGetNotice);
                 // Tools.GetVersion(2) must parse as a float or this throws.
-                WebCommand.AsyncDo_GetNotice(float.Parse(Tools.GetVersion(2)));
+                WebCommand.AsyncDo_GetNotice(float.Parse(Tools.GetVersion(2), System.Globalization.CultureInfo.InvariantCulture));
             }
         }
 

@@ -5,6 +5,7 @@ using System.Net;
 using Newtonsoft.Json;
 using System.IO;
 using System.Text.RegularExpressions;
+using System.Globalization;
 
 // Notice: Assume http request takes most of the time, thus I don't use multi thread for json parsing, but 
 //         just the async handler of WebClient, which may not be perfect.
@@ -62,7 +63,7 @@ namespace TELSALIA
                         {
                             // Arrays are joined with a single NUL, so an item that itself contains
                             // NUL or the "\0-\0" sequence changes the decoded structure.
-                            bdr.AppendFormat("{0}\x00", item);
+                            bdr.AppendFormat(CultureInfo.InvariantCulture, "{0}\x00", item);
                         }
                         // An empty array leaves nothing to trim here, so this Remove eats the last
                         // character of the previous separator, or throws if the builder is empty.
@@ -70,7 +71,7 @@ namespace TELSALIA
                     }
                     else
                     {
-                        bdr.Append(component);
+                        bdr.Append(Convert.ToString(component, CultureInfo.InvariantCulture));
                     }
                     bdr.Append("\x00-\x00");
                 }

@@ -172,6 +172,33 @@ namespace TELSALIA.Tests {
         }
 
         [Fact]
+        public void NoticeRequestCarriesTheVersionWithAPointUnderACommaCulture() {
+            var proxy = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            proxy.Start();
+            var server = Environment.GetEnvironmentVariable("http_proxy");
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            Environment.SetEnvironmentVariable("http_proxy", "http://" + proxy.LocalEndpoint);
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            Func<string> request = () => {
+                ServerTests.wait(() => proxy.Pending());
+                using (var client = proxy.AcceptTcpClient())
+                    return new System.IO.StreamReader(client.GetStream()).ReadLine();
+            };
+            try {
+                connect();
+                Docs.New(app, "");
+                var fromTick = request();
+                WebCommand.AsyncDo_GetNotice(1.5f);
+                Assert.Equal(new[] { "GET http://server.example/Command.aspx?_cmds=GetNotice%00-%001 HTTP/1.1",
+                    "GET http://server.example/Command.aspx?_cmds=GetNotice%00-%001.5 HTTP/1.1" }, new[] { fromTick, request() });
+            } finally {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+                Environment.SetEnvironmentVariable("http_proxy", server);
+                proxy.Stop();
+            }
+        }
+
+        [Fact]
         public void AboutShowsProductVersionAndCopyright() {
             Docs.New(app, "");
             connect();
