@@ -120,6 +120,7 @@ namespace TELSALIA {
                     wordApp.Documents.Add(ref tfp, ref missing, ref missing, ref missing);
                 }
                 catch {
+                    MessageBox.Show("不能用此模板新建文档", Tools.GetProduct(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
             }
         }

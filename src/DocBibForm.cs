@@ -407,6 +407,8 @@ namespace TELSALIA
 				}
 				catch
 				{
+					MessageBox.Show( "不能读取此文件", Tools.GetProduct(),
+						MessageBoxButtons.OK, MessageBoxIcon.Warning );
 					return;
 				}
 
@@ -431,6 +433,7 @@ namespace TELSALIA
 
 					ctlBibList.Items.AddRange( bibs.ToArray() );
 				}
+				form.Dispose();
 			}
 		}
 		#endregion
@@ -456,7 +459,11 @@ namespace TELSALIA
 				{
 					File.WriteAllText( dlg.FileName, sb.ToString() );
 				}
-				catch { }
+				catch
+				{
+					MessageBox.Show( "不能写入此文件", Tools.GetProduct(),
+						MessageBoxButtons.OK, MessageBoxIcon.Warning );
+				}
 			}
 		}
 		#endregion

@@ -122,12 +122,15 @@ namespace TELSALIA
         private static void wc_DownloadStringCompleted(object sender, DownloadStringCompletedEventArgs e)
         {
             CommandCallback callback = e.UserState as CommandCallback;
-            // Failure and cancellation are both reported as a null result, so callers cannot tell
-            // them apart.
+            // Failure, cancellation and a body that is not JSON are all reported as a null result,
+            // so callers cannot tell them apart.
             if (e.Cancelled || e.Error != null)
                 callback.Invoke(null);
             else
-                callback.Invoke(e.Result);
+            {
+                try { callback.Invoke(e.Result); }
+                catch (JsonReaderException) { callback.Invoke(null); }
+            }
         }
         //
         // download data data completed
