@@ -28,7 +28,7 @@ namespace TELSALIA {
         /// </summary>
         private void ctlGoWeb_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
             try {
-                System.Diagnostics.Process.Start("http://cp.example/cp/");
+                System.Diagnostics.Process.Start(Constants.HOME_PAGE);
             } catch {
             }
         }

@@ -28,6 +28,8 @@ namespace TELSALIA
     /// </summary>
     public class DocBibLib
     {
+        private const string VAR_SUFFIX_BIB_LIB = "bl";
+
         private Bib[] bibs = new Bib[0];
 
         /// <summary>
@@ -63,14 +65,14 @@ namespace TELSALIA
             string value = Tools.Enco(sw.ToString());
             foreach (Variable v in doc.Variables)
             {
-                if (v.Name == "_cp_bl")
+                if (v.Name == Constants.ADAPTER_SIGN + VAR_SUFFIX_BIB_LIB)
                 {
                     v.Value = value;
                     return;
                 }
             }
             object obj = value;
-            doc.Variables.Add("_cp_bl", ref obj);
+            doc.Variables.Add(Constants.ADAPTER_SIGN + VAR_SUFFIX_BIB_LIB, ref obj);
         }
 
         /// <summary>
@@ -81,7 +83,7 @@ namespace TELSALIA
             var lib = new DocBibLib();
             foreach (Variable v in doc.Variables)
             {
-                if (v.Name != "_cp_bl") continue;
+                if (v.Name != Constants.ADAPTER_SIGN + VAR_SUFFIX_BIB_LIB) continue;
                 try
                 {
                     var ser = new System.Xml.Serialization.XmlSerializer(typeof(Bib[]));

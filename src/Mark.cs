@@ -53,8 +53,8 @@ namespace TELSALIA {
         public static Mark FromField(Microsoft.Office.Interop.Word.Field field) {
             if (field.Type == Microsoft.Office.Interop.Word.WdFieldType.wdFieldAddin) {
                 string data = field.Data;
-                if (data != null && data.StartsWith("_cp_"))
-                    return Mark.FromString(Tools.Deco(data.Substring("_cp_".Length)));
+                if (data != null && data.StartsWith(Constants.ADAPTER_SIGN))
+                    return Mark.FromString(Tools.Deco(data.Substring(Constants.ADAPTER_SIGN.Length)));
             }
             return new Mark(MarkType.None, null, false);
         }
@@ -69,9 +69,9 @@ namespace TELSALIA {
             Microsoft.Office.Interop.Word.Field field = range.Document.Fields.Add(range, ref type4Add, ref text4Add, ref missing);
 
             // The code is rewritten to ADDIN because FromField only accepts that field type.
-            field.Code.Text = string.Format("ADDIN {0} \\* MERGEFORMAT", "_cp_");
+            field.Code.Text = string.Format("ADDIN {0} \\* MERGEFORMAT", Constants.ADAPTER_SIGN);
             // Must use the same prefix FromField checks. Tools.Deco there reverses Tools.Enco.
-            field.Data = "_cp_" + Tools.Enco(ToString());
+            field.Data = Constants.ADAPTER_SIGN + Tools.Enco(ToString());
             field.Result.Text = "*";
 
             return field;

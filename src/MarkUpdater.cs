@@ -184,7 +184,7 @@ namespace TELSALIA
             int iRef = 1;
             StringBuilder bdr = new StringBuilder();
             foreach (Bib bib in bibLib.GetBibs(seqBibIdList.ToArray()))
-                bdr.AppendLine(string.Format("[{0}]\t{1}", iRef++, bib != null ? bib.Content : "*"));
+                bdr.AppendLine(string.Format("[{0}]\t{1}", iRef++, bib != null ? bib.Content : Constants.BIB_MISSING));
             // With no citations the list holds the notice text instead of being empty.
             return bdr.Length != 0 ? bdr.ToString() : NO_MANUAL_MODIFY;
         }

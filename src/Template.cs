@@ -30,7 +30,7 @@ namespace TELSALIA
         {
             // Returns null when the file name would resolve outside the templates directory.
             if (Installed)
-                return combineInDir(Path.Combine(TELSALIA.Tools.GetAssemblyDir(), "templates\\"), Filename);
+                return combineInDir(Path.Combine(TELSALIA.Tools.GetAssemblyDir(), Constants.TMPLS_DIR), Filename);
             else
                 return null;
         }
@@ -83,7 +83,7 @@ namespace TELSALIA
         private static void loadSum()
         {
             Template[] sum = null;
-            var path = Path.Combine(Tools.GetAssemblyDir(), "templates.dat");
+            var path = Path.Combine(Tools.GetAssemblyDir(), Constants.TMPLS_SUM_FILE);
             if (File.Exists(path))
             {
                 try
@@ -120,7 +120,7 @@ namespace TELSALIA
             seri.Serialize(wrtr, sum);
             try
             {
-                File.WriteAllText(Path.Combine(Tools.GetAssemblyDir(), "templates.dat"), Tools.Enco(wrtr.ToString()));
+                File.WriteAllText(Path.Combine(Tools.GetAssemblyDir(), Constants.TMPLS_SUM_FILE), Tools.Enco(wrtr.ToString()));
             }
             catch { }
         }
@@ -133,8 +133,8 @@ namespace TELSALIA
         {
             // Must run before any other static member, since they all use tmplDict.
             loadSum();
-            var newInstDir = Path.Combine(TELSALIA.Tools.GetAssemblyDir(), "templates\\install\\");
-            var tmplDir = Path.Combine(TELSALIA.Tools.GetAssemblyDir(), "templates\\");
+            var newInstDir = Path.Combine(TELSALIA.Tools.GetAssemblyDir(), Constants.TMPLS_INSTALL_DIR);
+            var tmplDir = Path.Combine(TELSALIA.Tools.GetAssemblyDir(), Constants.TMPLS_DIR);
             try
             {
                 Directory.CreateDirectory(newInstDir);
@@ -205,7 +205,7 @@ namespace TELSALIA
                     return;
                 }
             }
-            var newInstDir = Path.Combine(Tools.GetAssemblyDir(), "templates\\install\\");
+            var newInstDir = Path.Combine(Tools.GetAssemblyDir(), Constants.TMPLS_INSTALL_DIR);
             try
             {
                 // Newer or unknown templates are staged in the install folder and copied into

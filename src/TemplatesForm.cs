@@ -574,7 +574,7 @@ namespace TELSALIA {
         private void ctlApplyImproveTemplate_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
             // Both links close the dialog with OK and the path of the bundled request form. The
             // caller then treats it like any template chosen for a new document.
-            TemplateFilePath = Path.Combine(Tools.GetAssemblyDir(), "apply_improve_template.dotx");
+            TemplateFilePath = Path.Combine(Tools.GetAssemblyDir(), Constants.APPLY_IMPROVE_TEMPLATE);
             DialogResult = System.Windows.Forms.DialogResult.OK;
         }
 

@@ -484,21 +484,21 @@ namespace TELSALIA
             string str = ToXml();
             foreach (Variable v in doc.Variables)
             {
-                if (v.Name == "_cp_ms")
+                if (v.Name == Constants.ADAPTER_SIGN + VAR_SUFFIX_SETTINGS)
                 {
                     v.Value = Tools.Enco(str);
                     return;
                 }
             }
             object value = Tools.Enco(str);
-            doc.Variables.Add("_cp_ms", ref value);
+            doc.Variables.Add(Constants.ADAPTER_SIGN + VAR_SUFFIX_SETTINGS, ref value);
         }
         public static MarkSetting FromDocVar(Document doc)
         {
             MarkSetting ret = null;
             foreach (Variable v in doc.Variables)
             {
-                if (v.Name == "_cp_ms")
+                if (v.Name == Constants.ADAPTER_SIGN + VAR_SUFFIX_SETTINGS)
                 {
                     string value = Tools.Deco(v.Value);
                     ret = FromXml(value);

@@ -16,7 +16,7 @@ namespace TELSALIA {
     }
 
     public static string GetHelpFileName() {
-		return System.IO.Path.Combine(GetAssemblyDir(), "cp.chm");
+		return System.IO.Path.Combine(GetAssemblyDir(), Constants.FILE_HELP);
     }
 
 		public static string GetAssemblyDir() {
