@@ -251,8 +251,8 @@ namespace TELSALIA
         {
             modified = false;
             string markText = null;
-            // A MarkType of 0 carries no id.
-            string id = mark.MarkType != 0 ? mark.Ids[0] : null;
+            // A mark of type None carries no id.
+            string id = mark.MarkType != MarkType.None ? mark.Ids[0] : null;
 
             // This only records that an outline exists; the update itself is deferred to
             // FullControl so that it runs once.
@@ -361,7 +361,7 @@ namespace TELSALIA
         {
             modified = false;
             string markText = null;
-            string id = mark.MarkType != 0 ? mark.Ids[0] : null;
+            string id = mark.MarkType != MarkType.None ? mark.Ids[0] : null;
 
             // This is a bitwise test, so ftedType can name more than one kind at once.
             if ((mark.MarkType & ftedType) != 0)
