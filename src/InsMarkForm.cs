@@ -322,16 +322,15 @@ namespace TELSALIA {
   	private void rd_CheckedChanged(object sender, System.EventArgs e) {
   		RadioButton rd = sender as RadioButton;  // System.Windows.Forms.RadioButton
   		if (!rd.Checked) return;
-  		bool b;
   		if (rd == rdT1 || rd == rdT2 || rd == rdT3) {
-			chkAffix.Enabled = chkAffix.Checked = b = true;
-			chkStyle.Enabled = chkStyle.Checked = b = true;
+			chkAffix.Enabled = chkAffix.Checked = true;
+			chkStyle.Enabled = chkStyle.Checked = true;
 		} else if (rd == rdFig || rd == rdTab || rd == rdEqu || rd == rdDef) {
-			chkAffix.Enabled = chkAffix.Checked = b = true;
-			chkStyle.Enabled = b = false;
+			chkAffix.Enabled = chkAffix.Checked = true;
+			chkStyle.Enabled = false;
 		} else if (rd == rdRefBibList || rd == rdOutline) {
-			chkAffix.Enabled = chkAffix.Checked = b = false;
-			chkStyle.Enabled = chkStyle.Checked = b = true;
+			chkAffix.Enabled = chkAffix.Checked = false;
+			chkStyle.Enabled = chkStyle.Checked = true;
 		} else if (rd == rdBibRef) {
 			bibRefSel = true;
 			this.DialogResult = DialogResult.OK;
