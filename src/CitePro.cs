@@ -347,7 +347,7 @@ namespace TELSALIA {
 
         /// <summary>
         /// Finds the button by its tag, since added buttons persist in Word's template, or adds it;
-        /// either way its clicks are routed to h.
+        /// either way its clicks are routed to cmdBarBtn_Click.
         /// </summary>
         private CommandBarButton addCmdBarBtnIfNeeded(CommandBar bar, string tag, string caption, bool beginGroup) {
             var btn = bar.FindControl(MsoControlType.msoControlButton, missing, tag, missing, missing) as CommandBarButton;
@@ -361,7 +361,7 @@ namespace TELSALIA {
                 } catch {
                 }
             }
-            btn.Click += new _CommandBarButtonEvents_ClickEventHandler(h);
+            btn.Click += new _CommandBarButtonEvents_ClickEventHandler(cmdBarBtn_Click);
             return btn;
         }
         
@@ -395,7 +395,7 @@ namespace TELSALIA {
 
                     object text = "Text";
                     var cmdBarText = wordApp.CommandBars[text];
-                    cmdBarText.Reset();; // 将内建菜单复原，并删除所用知名菜单
+                    cmdBarText.Reset(); // 将内建菜单复原，并删除所用知名菜单
                 }
                 return;
             }
@@ -441,7 +441,7 @@ namespace TELSALIA {
         /// Context-menu clicks are dispatched by the button's Tag, which holds the same ids used
         /// for ribbon controls.
         /// </summary>
-        private void h(CommandBarButton Ctrl, ref bool CancelDefault) {
+        private void cmdBarBtn_Click(CommandBarButton Ctrl, ref bool CancelDefault) {
             routeCommand(Ctrl.Tag);
         }
 #endregion

@@ -8,8 +8,8 @@ namespace TELSALIA {
     /// reads correctly.
     /// </summary>
     public class DocBibTextFromEncodingForm : _AppBaseForm {
-        private System.Windows.Forms.Button button1;
-        private System.Windows.Forms.Button button2;
+        private System.Windows.Forms.Button ctlOk;
+        private System.Windows.Forms.Button ctlCancel;
         private System.Windows.Forms.TextBox ctlText;
         private System.Windows.Forms.GroupBox groupBox1;
         private System.Windows.Forms.RadioButton ctlEncodingDefault;
@@ -26,8 +26,8 @@ namespace TELSALIA {
         }
 
         private void InitializeComponent() {
-            this.button1 = new System.Windows.Forms.Button();
-            this.button2 = new System.Windows.Forms.Button();
+            this.ctlOk = new System.Windows.Forms.Button();
+            this.ctlCancel = new System.Windows.Forms.Button();
             this.ctlText = new System.Windows.Forms.TextBox();
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.ctlEncodingDefault = new System.Windows.Forms.RadioButton();
@@ -37,25 +37,25 @@ namespace TELSALIA {
             this.groupBox1.SuspendLayout();
             this.SuspendLayout();
             // 
-            // button1
+            // ctlOk
             // 
-            this.button1.DialogResult = System.Windows.Forms.DialogResult.OK;
-            this.button1.Location = new System.Drawing.Point(304, 240);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(75, 23);
-            this.button1.TabIndex = 0;
-            this.button1.Text = "确定";
-            this.button1.UseVisualStyleBackColor = true;
+            this.ctlOk.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.ctlOk.Location = new System.Drawing.Point(304, 240);
+            this.ctlOk.Name = "ctlOk";
+            this.ctlOk.Size = new System.Drawing.Size(75, 23);
+            this.ctlOk.TabIndex = 0;
+            this.ctlOk.Text = "确定";
+            this.ctlOk.UseVisualStyleBackColor = true;
             // 
-            // button2
+            // ctlCancel
             // 
-            this.button2.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            this.button2.Location = new System.Drawing.Point(392, 240);
-            this.button2.Name = "button2";
-            this.button2.Size = new System.Drawing.Size(75, 23);
-            this.button2.TabIndex = 0;
-            this.button2.Text = "取消";
-            this.button2.UseVisualStyleBackColor = true;
+            this.ctlCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.ctlCancel.Location = new System.Drawing.Point(392, 240);
+            this.ctlCancel.Name = "ctlCancel";
+            this.ctlCancel.Size = new System.Drawing.Size(75, 23);
+            this.ctlCancel.TabIndex = 0;
+            this.ctlCancel.Text = "取消";
+            this.ctlCancel.UseVisualStyleBackColor = true;
             // 
             // ctlText
             // 
@@ -127,15 +127,15 @@ namespace TELSALIA {
             // 
             // DocBibChooseEncodingForm
             // 
-            this.AcceptButton = this.button1;
+            this.AcceptButton = this.ctlOk;
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.CancelButton = this.button2;
+            this.CancelButton = this.ctlCancel;
             this.ClientSize = new System.Drawing.Size(480, 280);
             this.Controls.Add(this.groupBox1);
             this.Controls.Add(this.ctlText);
-            this.Controls.Add(this.button2);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.ctlCancel);
+            this.Controls.Add(this.ctlOk);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
             this.MaximizeBox = false;
             this.MinimizeBox = false;

@@ -501,8 +501,8 @@ namespace TELSALIA {
             } else {
                 // A newly installed template takes effect only after Word restarts. Until then
                 // ctlNewDoc refuses it.
-                string curStus = tmpl.Installed ? "已安装，已生效" : "已安装，未生效（重启Word程序后生效）";
-                ctlLocalDetails.Text = string.Format("版本号：{0}\r\n名称：{1}\r\n状态：{2}\r\n提供者：{3}\r\n", tmpl.Ver, tmpl, curStus, tmpl.Providers);
+                string status = tmpl.Installed ? "已安装，已生效" : "已安装，未生效（重启Word程序后生效）";
+                ctlLocalDetails.Text = string.Format("版本号：{0}\r\n名称：{1}\r\n状态：{2}\r\n提供者：{3}\r\n", tmpl.Ver, tmpl, status, tmpl.Providers);
             }
         }
 

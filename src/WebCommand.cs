@@ -143,8 +143,8 @@ namespace TELSALIA
             {
                 // Binary results without a Content-Disposition header are treated as failures and
                 // reported as null.
-                string sdsds = ((WebClient)sender).ResponseHeaders["Content-Disposition"];
-                if (string.IsNullOrEmpty(sdsds))
+                string disposition = ((WebClient)sender).ResponseHeaders["Content-Disposition"];
+                if (string.IsNullOrEmpty(disposition))
                 {
                     callback.Invoke(null);
                     return;
