@@ -229,7 +229,6 @@ namespace TELSALIA
         public static void AsyncDo_GetNotice(float ver)
         {
             var c1 = new WebCommand("GetNotice", ver);
-            // DO
             AsyncDo(true, new CommandCallback(getNotice_callback), c1);
         }
         #endregion
@@ -286,7 +285,6 @@ namespace TELSALIA
         public static void AsyncDo_GetTmplById(int id)
         {
             var c1 = new WebCommand("GetTmplById", id);
-            // DO
             AsyncDo(true, new CommandCallback(getTmplById_callback), c1);
         }
         #endregion
@@ -360,7 +358,6 @@ namespace TELSALIA
         public static void AsyncDo_GetTmplsByTitle(string title)
         {
             var c1 = new WebCommand("GetTmplsByTitle", title);
-            // DO
             AsyncDo(true, new CommandCallback(getTmplsByTitle_callback), c1);
         }
         #endregion
@@ -377,7 +374,6 @@ namespace TELSALIA
         public static void AsyncDo_TmplDown(int id)
         {
             var c1 = new WebCommand("TmplDown", id);
-            // DO
             AsyncDo(false, new CommandCallback(tmplDown_callback), c1);
         }
         #endregion
