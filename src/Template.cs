@@ -196,7 +196,7 @@ namespace TELSALIA
                 // An older version is ignored; an equal version only refreshes descriptive fields
                 // and keeps the installed file.
                 if (t.Ver > tmpl.Ver) return;
-                else if (tmplDict[tmpl.Id].Ver == tmpl.Ver)
+                else if (t.Ver == tmpl.Ver)
                 {
                     t.Title = tmpl.Title;
                     t.Category = tmpl.Category;
