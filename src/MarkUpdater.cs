@@ -142,7 +142,7 @@ namespace TELSALIA
                         seqBibIdList.Add(id);
                         // Numbers are 1-based and follow the order of first citation in the
                         // document.
-                        seqMarkedIndices[destIdx++] = seqBibIdList.Count - 1 + 1;
+                        seqMarkedIndices[destIdx++] = seqBibIdList.Count;
                     }
                     else
                     {
